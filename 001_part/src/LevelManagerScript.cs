@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class LevelManagerScript : MonoBehaviour {
+
+	public static int levelCash;
+}
