@@ -76,9 +76,7 @@ public class ItemSelectionScript : MonoBehaviour {
 	public void OnBuyClick()
 	{
 		int value = 0;
-		// The comparison is strict: a balance exactly equal to the price is refused. For example,
-		// 5000 cash cannot buy the 5000 vehicle.
-		if (PlayerPrefs.GetInt ("PlayerTotalCash") > goItemSelectionPrice[vehicleIndex_counter]) {
+		if (PlayerPrefs.GetInt ("PlayerTotalCash") >= goItemSelectionPrice[vehicleIndex_counter]) {
 			value = PlayerPrefs.GetInt ("PlayerTotalCash") - goItemSelectionPrice [vehicleIndex_counter];
 			PlayerPrefs.SetInt ("PlayerTotalCash", value);
 			select_button.SetActive (true);

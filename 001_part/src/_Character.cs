@@ -251,11 +251,11 @@ public class _Character : MonoBehaviour {
 	public void OnSelect()
 	{
         _Constants.Adcheck = true;
-        Application.LoadLevel("LevelSelection");
+        Application.LoadLevel("UILevelSelection");
 	}
 	public void OnBack()
 	{
-		Application.LoadLevel ("MainMenu");
+		Application.LoadLevel ("UIMainMenu");
 	}
 
 	public void OnNextVehicle()
