@@ -28,7 +28,7 @@ public static class Player {
 		try {
 			switch (words [0]) {
 			case "tap": Tap (arg, words.Length > 2 ? words [2] : null); break;
-			case "key": Engine.Key (arg ?? throw new ArgumentException ("key needs a name")); break;
+			case "key": Engine.Key (arg); break;
 			case "wait":
 				for (int i = (int)Math.Round (float.Parse (arg, CultureInfo.InvariantCulture) * 10); i > 0; i--) Engine.Frame (0.1f);
 				break;

@@ -9,7 +9,7 @@ using EVP;
 /// </summary>
 public static class Scenes {
 
-	public static readonly string[] names = { "UISplashScreen", "UIMainMenu", "VehicleSelectionScene", "ItemSelectionScene", "UILevelSelection", "GamePlay" };
+	static readonly string[] names = { "UISplashScreen", "UIMainMenu", "VehicleSelectionScene", "ItemSelectionScene", "UILevelSelection", "GamePlay" };
 	static readonly Action[] builders = { Splash, MainMenu, VehicleShop, ItemShop, LevelSelection, GamePlay };
 	static readonly string[] prices = { "0", "5000", "10000", "15000", "20000", "25000" };
 
