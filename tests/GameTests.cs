@@ -133,6 +133,10 @@ public class GameTests {
 		Assert.Equal ("GamePlay", Scene);
 		Play (4, "tap OnBackClick");
 		Assert.Equal ("VehicleSelectionScene", Scene);
+		PlayerPrefs.SetInt ("unlockedLevels", 6);
+		Play (4);
+		Assert.False (ChildShown ("Level5", "Lock"));
+		Assert.DoesNotContain (Engine.log, l => l.StartsWith ("exception"));
 	}
 
 	[Fact]

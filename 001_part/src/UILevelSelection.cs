@@ -20,7 +20,8 @@ public class UILevelSelection : MonoBehaviour {
 		if(unLockedLevels==0) PlayerPrefs.SetInt("unlockedLevels",1); // It will unlock first Level only
 		unLockedLevels = PlayerPrefs.GetInt ("unlockedLevels");
 		// Starts at child 1 because the first level has no lock to remove. Child i is level i+1.
-		for (int i = 1; i < unLockedLevels; i++) {
+		// After the last level is completed the count is one past the last button, so it stops there.
+		for (int i = 1; i < unLockedLevels && i < levelsSelection.transform.childCount; i++) {
             levelsSelection.transform.GetChild(i).FindChild("Lock").gameObject.SetActive(false);
         }
 	}
